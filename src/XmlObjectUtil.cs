@@ -184,6 +184,10 @@ namespace IBM.Data.Tools.db2vcxml
 			{
 				flType = FilterType.NAME;
 			}
+			else if (string.Equals(filterType,FilterType.LANGUAGE.ToString()))
+			{
+				flType = FilterType.LANGUAGE;
+			}
 			return flType;
 		}
 
@@ -401,7 +405,7 @@ namespace IBM.Data.Tools.db2vcxml
 			{
 				isOnline = connNode.Attributes[CacheElem.DBCONNISONLINE.ToString()].Value;
 			}
-			XmlObjectUtil.convertBoolFromString(isOnline);
+			bool online = XmlObjectUtil.convertBoolFromString(isOnline);
 
 			DbPlatformName dbPlatName = DbPlatformName.NONE;
 			DbPlatformVersion dbPlatVer = DbPlatformVersion.NONE;
@@ -425,6 +429,7 @@ namespace IBM.Data.Tools.db2vcxml
 
 			ModelConn modelConn = new ModelConn(connName, alias, user, pwd, 
 				defOwner, dbPlatName, dbPlatVer, conString, packageOwner, buildOwner);
+			modelConn.IsOnline = online;
 			return modelConn;
 		}
 
@@ -483,7 +488,7 @@ namespace IBM.Data.Tools.db2vcxml
 				{
 					isOnline = doc.DocumentElement.Attributes[CacheElem.DBCONNISONLINE.ToString()].Value;
 				}
-				convertBoolFromString(isOnline);
+				bool online = convertBoolFromString(isOnline);
 
 				DbPlatformName dbPlatName = DbPlatformName.NONE;
 				DbPlatformVersion dbPlatVer = DbPlatformVersion.NONE;
@@ -507,6 +512,7 @@ namespace IBM.Data.Tools.db2vcxml
 
 				modelConn = new ModelConn(connName, alias, user, pwd, 
 				defOwner, dbPlatName, dbPlatVer, conString, packageOwner, buildOwner);
+				modelConn.IsOnline = online;
 			}
 			return modelConn;
 		}

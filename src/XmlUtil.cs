@@ -302,10 +302,20 @@ namespace IBM.Data.Tools.db2vcxml
     }
 
       /// <summary>
-      /// Always returns true and leaves the document unchanged.
+      /// Passes every attribute value in the document through fixNLSId and takes its result where
+      /// the lookup succeeds, so an id that does not resolve keeps its text. Always returns true.
       /// </summary>
       static public bool fixNLSIds(ref System.Xml.XmlDocument userSettingsInstance)
       {
+        string val;
+        if (userSettingsInstance != null)
+        {
+          foreach (XmlAttribute attrib in userSettingsInstance.SelectNodes("//@*"))
+          {
+            if (fixNLSId(attrib.Value, out val))
+              attrib.Value = val;
+          }
+        }
         return true;
       }
   }

@@ -142,6 +142,7 @@ namespace IBM.Data.Tools.db2vcxml
                 if (DbPlatformName.NONE != platformName)
                 {
                   //We found a rec that matches, exit out
+                  result = true;
                   break;   
                 }
               }
