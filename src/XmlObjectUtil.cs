@@ -216,6 +216,7 @@ namespace IBM.Data.Tools.db2vcxml
 			// carry FILTERTYPE and CRITERIA attributes.
 			ArrayList filterElements = new ArrayList();
 			
+			if (filterNode != null)
 			foreach( XmlNode filterElemNode in filterNode.ChildNodes)
 			{
 				string flType = filterElemNode.Attributes[CacheElem.FILTERTYPE.ToString()].Value;
@@ -704,10 +705,10 @@ namespace IBM.Data.Tools.db2vcxml
 								// DBCONNSTRING, otherwise this throws and the method returns
 								// false. Nodes already processed stay changed.
 								string connString = connStringAttrib.Value;
-								// Case-sensitive. Everything from ";password" to the end is cut
-								// off, including any keys that follow it. A match at index 0 is
-								// not cut.
-								int indOfConnString = connString.IndexOf(";password");
+								// Case does not matter. Everything from ";password" to the end is
+								// cut off, including any keys that follow it. A match at index 0
+								// is not cut.
+								int indOfConnString = connString.IndexOf(";password", StringComparison.OrdinalIgnoreCase);
 								if (indOfConnString > 0)
 								{
 									connString = connString.Substring(0,indOfConnString);
@@ -790,9 +791,9 @@ namespace IBM.Data.Tools.db2vcxml
 									// DBCONNSTRING, otherwise this throws and the method returns
 									// false.
 									string cString = connStringAttrib.Value;
-									int ind = cString.IndexOf(";password");
+									int ind = cString.IndexOf(";password", StringComparison.OrdinalIgnoreCase);
 									// The password is appended only when the connection string has
-									// no ";password" part after its start. This matches the cut
+									// no ";password" part, in any case, after its start. This matches the cut
 									// made in removePasswords, so a round trip restores the form
 									// "...;password=secret".
 									if (ind <=0)

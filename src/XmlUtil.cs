@@ -175,7 +175,8 @@ namespace IBM.Data.Tools.db2vcxml
           secNodeAttribs = section.Attributes;
           // Attributes are handled in document order, so node must come before description and
           // name on a section; otherwise the earlier ones attach to the previous section's element
-          // or are dropped.
+          // or are dropped. A comment or text node has no attributes and adds nothing.
+          if (secNodeAttribs != null)
           foreach (XmlAttribute attrib in secNodeAttribs)
           {
             if (attrib.Name.Equals(UserSettings.node.ToString()))
@@ -219,6 +220,7 @@ namespace IBM.Data.Tools.db2vcxml
               optNodeAttribs = optNode.Attributes;
               // The same order rule applies to options: node must precede description, val and
               // type. An option seen before any section element is created but never attached.
+              if (optNodeAttribs != null)
               foreach (XmlAttribute attrib in optNodeAttribs)
               {
                 if (attrib.Name.Equals(UserSettings.node.ToString()))

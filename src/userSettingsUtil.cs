@@ -247,6 +247,8 @@ namespace IBM.Data.Tools.db2vcxml
         catch (Exception)
         {
           result = false;
+          // Text that did not convert is not kept, so the next call reads the document again.
+          userPreLoadSetting = null;
         }
       }
       tracePreload.text(102, bPreload.ToString());
@@ -297,6 +299,8 @@ namespace IBM.Data.Tools.db2vcxml
         catch (Exception)
         {
           result = false;
+          // Text that did not convert is not kept, so the next call reads the document again.
+          userTimeoutSetting = null;
         }
       }
       traceTimeout.text(102, timeout.ToString());

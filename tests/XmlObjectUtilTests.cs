@@ -12,7 +12,7 @@ namespace IBM.Data.Tools.db2vcxml.Tests
   public class XmlObjectUtilTests
   {
     const string cache = "<DATACONNECTIONS>" +
-      "<DATACONNECTION DBCONNNAME=\"A\" DBPASSWORD=\"pa\" DBCONNSTRING=\"database=A;password=pa\"/>" +
+      "<DATACONNECTION DBCONNNAME=\"A\" DBPASSWORD=\"pa\" DBCONNSTRING=\"database=A;Password=pa\"/>" +
       "<DATACONNECTION DBCONNNAME=\"B\" DBPASSWORD=\"pb\" DBCONNSTRING=\"database=B;uid=u\"/>" +
       "<DATACONNECTION DBCONNNAME=\"C\" DBCONNSTRING=\"database=C;password=kept\"/></DATACONNECTIONS>";
 
@@ -140,6 +140,10 @@ namespace IBM.Data.Tools.db2vcxml.Tests
         "<DATACONNECTION DBCONNNAME=\"A\" DBPASSWORD=\"pa\" DBCONNSTRING=\"database=A;password=pa\" />" +
         "<DATACONNECTION DBCONNNAME=\"B\" DBPASSWORD=\"pb\" DBCONNSTRING=\"database=B;uid=u;password=pb\" />" +
         "<DATACONNECTION DBCONNNAME=\"C\" DBCONNSTRING=\"database=C;password=kept\" /></DATACONNECTIONS>", doc.OuterXml);
+
+      doc.LoadXml("<DATACONNECTIONS><DATACONNECTION DBCONNNAME=\"A\" DBPASSWORD=\"\" DBCONNSTRING=\"database=A;PASSWORD=pa\"/></DATACONNECTIONS>");
+      Assert.True(XmlObjectUtil.setPasswords("A;pa@", ref doc));
+      Assert.Equal("database=A;PASSWORD=pa", doc.DocumentElement.FirstChild.Attributes["DBCONNSTRING"].Value);
 
       doc.LoadXml("<DATACONNECTIONS><DATACONNECTION DBCONNNAME=\"A\" DBPASSWORD=\"pa\"/></DATACONNECTIONS>");
       Assert.False(XmlObjectUtil.removePasswords(ref doc, out passwords));

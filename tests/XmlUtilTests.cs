@@ -34,8 +34,8 @@ namespace IBM.Data.Tools.db2vcxml.Tests
     public void turnsTemplateIntoInstanceWithNLSIdsResolved()
     {
       XmlDocument template = new XmlDocument();
-      template.LoadXml("<userOptions version=\"1\"><Section node=\"Editor\" description=\"NLS:SPS\">" +
-        "<Setting node=\"StatementSeparator\" val=\"@\" description=\"NLS:TABLES\" type=\"string\"/>" +
+      template.LoadXml("<userOptions version=\"1\"><!-- sections --><Section node=\"Editor\" description=\"NLS:SPS\">" +
+        "<!-- options --><Setting node=\"StatementSeparator\" val=\"@\" description=\"NLS:TABLES\" type=\"string\"/>" +
         "</Section></userOptions>");
       XmlDocument instance;
 
