@@ -793,8 +793,8 @@ namespace IBM.Data.Tools.db2vcxml
 									string cString = connStringAttrib.Value;
 									int ind = cString.IndexOf(";password", StringComparison.OrdinalIgnoreCase);
 									// The password is appended only when the connection string has
-									// no ";password" part, in any case, after its start. This matches the cut
-									// made in removePasswords, so a round trip restores the form
+									// no ";password" part, in any case, after its start. This matches
+									// the cut made in removePasswords, so a round trip restores the form
 									// "...;password=secret".
 									if (ind <=0)
 									{
