@@ -4,6 +4,10 @@ using Xunit;
 
 using IBM.Data.Tools.db2vcxml;
 
+// Mono's runtime can crash when test classes load types on several threads at once, so the
+// classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace IBM.Data.Tools.db2vcxml.Tests
 {
   public class XmlUtilTests
