@@ -798,7 +798,7 @@ namespace IBM.Data.Tools.db2vcxml
 									// "...;password=secret".
 									if (ind <=0)
 									{
-										connStringAttrib.Value = ((string)cString)+";password=" + connPwdsArray[index];
+										connStringAttrib.Value = cString+";password=" + connPwdsArray[index];
 									}
 								}
 							}

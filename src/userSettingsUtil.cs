@@ -492,7 +492,7 @@ namespace IBM.Data.Tools.db2vcxml
             {
               // The size is parsed as a whole number, so a value such as "9.5" throws. The catch
               // then returns false and fontSize stays at the default of 9.
-              fontSize = (float)Convert.ToInt32(strFontSize);
+              fontSize = Convert.ToInt32(strFontSize);
               result = true;
             }
           }
@@ -560,7 +560,7 @@ namespace IBM.Data.Tools.db2vcxml
             strMaxRows = XmlUtil.getXmlAttribute(xml, UserSettings.val.ToString());
             if (null != strMaxRows && strMaxRows.Length > 0)
             {
-              maxRows = (int)Convert.ToInt32(strMaxRows);
+              maxRows = Convert.ToInt32(strMaxRows);
               result = true;
             }
           }
@@ -595,7 +595,7 @@ namespace IBM.Data.Tools.db2vcxml
             strMaxRows = XmlUtil.getXmlAttribute(xml, UserSettings.val.ToString());
             if (null != strMaxRows && strMaxRows.Length > 0)
             {
-              maxRows = (int)Convert.ToInt32(strMaxRows);
+              maxRows = Convert.ToInt32(strMaxRows);
               result = true;
             }
           }
@@ -628,7 +628,7 @@ namespace IBM.Data.Tools.db2vcxml
             // The new size keeps the control's offset from the 8 point design size and adds it to
             // the user's size, so a control at 8.25 with a user size of 10 becomes 10.25. The
             // current style, such as bold, is kept.
-            tmpfont = new Font(fontName, ctl.Font.Size - 8f + fontSize, ctl.Font.Style);
+            tmpfont = new Font(fontName, ctl.Font.Size - BASE_FONT_SIZE + fontSize, ctl.Font.Style);
           }
           if (null != tmpfont)
             ctl.Font = tmpfont;
