@@ -19,7 +19,7 @@ namespace IBM.Data.Tools.db2vcxml
     /// </summary>
     static public String getTag(String xml, String tagName)
     {
-      System.String x = null;
+      System.String text = null;
 
       if (xml != null && xml.Length > 0 && tagName != null && tagName.Length > 0)
       {
@@ -32,14 +32,14 @@ namespace IBM.Data.Tools.db2vcxml
         {
           // The XPath is evaluated relative to the root element, so a bare tag name matches only a
           // direct child of the root.
-          System.Xml.XmlNode root = doc.DocumentElement.SelectSingleNode(tagName);
-          if (root!=null)
+          System.Xml.XmlNode node = doc.DocumentElement.SelectSingleNode(tagName);
+          if (node!=null)
           {
-            x = root.InnerText;
+            text = node.InnerText;
           }
         }
       }
-      return x;
+      return text;
     }
 
 
@@ -49,17 +49,17 @@ namespace IBM.Data.Tools.db2vcxml
     /// </summary>
     static public String getTag(System.Xml.XmlDocument doc, String tagName)
     {
-      System.String x = null;
+      System.String text = null;
 
       if (doc !=null && tagName != null && tagName.Length > 0)
       {
-        System.Xml.XmlNode root = doc.DocumentElement.SelectSingleNode(tagName);
-        if (root!=null)
+        System.Xml.XmlNode node = doc.DocumentElement.SelectSingleNode(tagName);
+        if (node!=null)
         {
-          x = root.InnerText;
+          text = node.InnerText;
         }
       }
-      return x;
+      return text;
     }
 
     /// <summary>
@@ -103,7 +103,7 @@ namespace IBM.Data.Tools.db2vcxml
   /// </summary>
   static public String getXmlAttribute(String docStr, String attribName)
   {
-    System.String x = null;
+    System.String value = null;
     
     try
     {
@@ -128,7 +128,7 @@ namespace IBM.Data.Tools.db2vcxml
           // Only the first attribute with a matching name is taken.
           if (attrib.Name.Equals(attribName))
           {
-            x = attrib.Value;
+            value = attrib.Value;
             break;
           }
         }
@@ -138,7 +138,7 @@ namespace IBM.Data.Tools.db2vcxml
     {
 
     }
-    return x;
+    return value;
   }
       
       /// <summary>
